@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it changes no behaviour.
+/// </summary>
+public class CameraAspectPhoto : MonoBehaviour {
+}

@@ -1,0 +1,136 @@
+using UnityEngine;
+using System;
+using UniRx;
+
+
+
+
+public class HoutiGameSystem : MonoBehaviour
+{
+
+    public bool isPlay = true;
+
+    public TimerManager tm;
+    public ObjectManager om;
+    public LevelManager lm;
+
+    public bool isEvent = false;
+    public int nextLevelExp = 0;
+
+
+
+
+    //システム値
+    public SystemDefine systemDefine;
+    public SystemParam systemParam;
+
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+        //ゲームタイマー取得
+        tm = TimerManager.Instance;
+
+        om = ObjectManager.Instance;
+
+        lm = LevelManager.Instance;
+
+        nextLevelExp = lm.GetNextLevelExp(om.playerUnit.param.experience);
+
+        //敵のリポップ
+        Observable.EveryUpdate()
+        .Where(_ => {
+            bool val = true;
+            return isPlay == val;
+        })
+        .Where(_ => !isEvent)
+        .Select(enemyCount => ObjectManager.Instance.enemyUnitList.Count)
+        .Where(enemyCount => enemyCount < systemDefine.maxEnemy)
+        .Delay(System.TimeSpan.FromSeconds(systemParam.createMarginTime))
+        .First()
+        .Repeat()
+        .Subscribe(enemyCount => {
+
+            //作る
+            CreateUnit();
+
+        });
+
+        //経験値とレベルアップを監視しイベント発生する
+        om.playerUnit.param.ObserveEveryValueChanged(exp => om.playerUnit.param.experience)
+            .Where(exp => exp >= nextLevelExp)
+            .Where(_ => !isEvent)
+            .First()
+            .Repeat()
+            .Subscribe(_ =>
+            {
+                LevelUpEventStart();
+
+            });
+
+
+        //演出終了で通常に戻す
+        Observable.Buffer(Observable.EveryUpdate().Where(_ =>
+        {
+            bool val = true;
+            return isEvent == val;
+        }), Observable.EveryUpdate().Where(_ => !isEvent))
+            .First()
+            .Repeat()
+            .Subscribe(_ =>
+            {
+                Debug.Log("イベント終了");
+
+
+            });
+
+
+    } // End Start
+
+    /// <summary>
+    /// ユニットの生成
+    /// </summary>
+    public void CreateUnit()
+    {
+        Debug.Log("CreateUnit");
+
+    }
+
+    /// <summary>
+    /// 経験値イベントを開始する
+    /// </summary>
+    public void LevelUpEventStart()
+    {
+
+        isEvent = true;
+
+        // The next threshold is based on the experience at the moment of the level-up.
+        nextLevelExp = lm.GetNextLevelExp(om.playerUnit.param.experience);
+
+    }
+
+    /// <summary>
+    /// 経験値イベントを終了する
+    /// </summary>
+    public void LevelUpEventEnd()
+    {
+
+    }
+
+    /// <summary>
+    /// 作る時間かどうかを確認する
+    /// </summary>
+    public bool CheckCreateTime()
+    {
+        bool val = false;
+        return val;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using System;
+
+public class TimerUtil : MonoBehaviour {
+
+    /// <summary>
+    /// Local DateTime ticks, in 100-nanosecond units.
+    /// </summary>
+    private long nowTime;
+    private long loadTime;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+    /////////
+    /// ログイン報酬チェック
+    /////////
+    public bool dailyLoginCheck()
+    {
+        //ロード
+        load();
+
+        bool flag = false;
+
+        return flag;
+    }
+
+    //記録読み込み
+    public void load()
+    {
+        //保存されている時間の取得
+        var json = PlayerPrefs.GetString("lastPlayTimer");
+        //long型に変換
+        loadTime = Convert.ToInt64(json);
+
+    }
+
+    /////////
+    /// 現在時刻の記録
+    /////////
+    //記録場所その１
+    void OnApplicationPause()
+    {
+        // Unity also calls this when the app resumes, and nowTime is stamped both times.
+        checkTime();
+    }
+    //記録場所その２
+    void OnApplicationQuit()
+    {
+        checkTime();
+    }
+
+    void checkTime() {
+        // The value is kept in the field only.
+        nowTime = System.DateTime.Now.Ticks;
+    }
+}
