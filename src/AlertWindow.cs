@@ -97,7 +97,8 @@ public class AlertWindow : MonoBehaviour
         // 毎フレーム、Buttonが押されているかを調べるストリーム
         var buttonTouchCheckStream = Observable.EveryUpdate()
             .Where(_ => button.state == UIButtonColor.State.Pressed)
-            .Buffer(Observable.EveryUpdate().Where(_ => button.state != UIButtonColor.State.Pressed));
+            .Buffer(Observable.EveryUpdate().Where(_ => button.state != UIButtonColor.State.Pressed))
+            .Where(x => x.Count > 0);
 
         // 1度目のボタンダウンから300ms以内に行われた2度目のボタンダウンを検知する。
         buttonTouchCheckStream

@@ -85,9 +85,9 @@ public class EnemyManager : SingletonMonoBehaviour<EnemyManager>
                         break;
                 }
             }
-            else if(x.enemey == EnemyCore.Enemy.UNKO)
+            else if(x.enemey == EnemyCore.Enemy.NINGYO)
             {
-                // UNKO mostly stays a STOPPER, but its level jumps to 4 on night 2. It walks only
+                // NINGYO mostly stays a STOPPER, but its level jumps to 4 on night 2. It walks only
                 // on night 6, where its level drops to 4.
                 switch (nowDay)
                 {

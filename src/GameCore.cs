@@ -649,6 +649,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 		// (3600) takes 40 seconds of deltaTime. Reaching timeLimit only raises isGameClear; the
 		// isGameClear observer then runs GameClear, and the timer's own filter stops further
 		// ticks.
+		float lastTime = this.totalTime;
 		this.totalTime += 90.0f * Time.deltaTime;
 		
 		if(this.totalTime >= this.setting.timeLimit)
@@ -658,7 +659,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 
 
 
-		if(this.totalTime % 3600.0f == 0.0f)
+		if((int)(this.totalTime / 3600.0f) != (int)(lastTime / 3600.0f))
 		{
 			MasterAudio.PlaySound("hato");
 		}

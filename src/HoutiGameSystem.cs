@@ -116,6 +116,7 @@ public class HoutiGameSystem : MonoBehaviour
     /// </summary>
     public void LevelUpEventEnd()
     {
+        isEvent = false;
 
     }
 

@@ -8,4 +8,6 @@ public class TalkData
     /// </summary>
     public string text = string.Empty;
     public string soundName = string.Empty;
+    public int day;
+    public int postion;
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class TimerUtil : MonoBehaviour {
+public class TimerManager : SingletonMonoBehaviour<TimerManager> {
 
     /// <summary>
     /// Local DateTime ticks, in 100-nanosecond units.
@@ -22,7 +22,7 @@ public class TimerUtil : MonoBehaviour {
         //ロード
         load();
 
-        bool flag = false;
+        bool flag = new DateTime(loadTime).Date < DateTime.Now.Date;
 
         return flag;
     }
@@ -31,7 +31,7 @@ public class TimerUtil : MonoBehaviour {
     public void load()
     {
         //保存されている時間の取得
-        var json = PlayerPrefs.GetString("lastPlayTimer");
+        var json = PlayerPrefs.GetString("lastPlayTimer", "0");
         //long型に変換
         loadTime = Convert.ToInt64(json);
 
@@ -53,7 +53,7 @@ public class TimerUtil : MonoBehaviour {
     }
 
     void checkTime() {
-        // The value is kept in the field only.
         nowTime = System.DateTime.Now.Ticks;
+        PlayerPrefs.SetString("lastPlayTimer", nowTime.ToString());
     }
 }
