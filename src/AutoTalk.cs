@@ -38,9 +38,10 @@ public class AutoTalk : MonoBehaviour
             nowPos = 0;
 
             // One line is shown each talkWaitTime seconds. The first line appears only after the
-            // first interval, and Take stops the timer after the last line.
+            // first interval, and Take stops the timer one interval after the last line.
             Observable.Interval(System.TimeSpan.FromSeconds(talkWaitTime))
-            .Take(textList.Count)
+            .Take(textList.Count + 1)
+            .Where(x => x < textList.Count)
             .Subscribe(x => {
 
                 label.text = textList[nowPos].text;
@@ -85,7 +86,8 @@ public class AutoTalk : MonoBehaviour
             nowPos = 0;
 
             Observable.Interval(System.TimeSpan.FromSeconds(talkWaitTime))
-                .Take(textList.Count)
+                .Take(textList.Count + 1)
+            .Where(x => x < textList.Count)
                 .Subscribe(x => {
 
                 label.text = textList[nowPos].text;

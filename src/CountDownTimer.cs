@@ -46,6 +46,7 @@ public class CountDownTimer : MonoBehaviour {
 		{
 			timer = 0;
 			paused = true;
+			isComplete = true;
 			
 			completeEvent(); //callback
 		}
@@ -60,7 +61,7 @@ public class CountDownTimer : MonoBehaviour {
 
 		text.text = string.Format("{0:00}:{1:00}:{2:00}:{3:00}", 
 			Mathf.Floor(timer / 3600),// h
-			Mathf.Floor(timer / 60),//m
+			Mathf.Floor(timer / 60 % 60),//m
 			Mathf.Floor(timer % 60),//s
 			msec//ms
 			);

@@ -77,6 +77,7 @@ public class HoutiGameSystem : MonoBehaviour
             bool val = true;
             return isEvent == val;
         }), Observable.EveryUpdate().Where(_ => !isEvent))
+            .Where(x => x.Count > 0)
             .First()
             .Repeat()
             .Subscribe(_ =>

@@ -43,7 +43,7 @@ public class StopWatch : MonoBehaviour {
 
 		text.text = string.Format("{0:00}:{1:00}:{2:00}:{3:00}", 
 			Mathf.Floor(timer / 3600),// h
-			Mathf.Floor(timer / 60),//m
+			Mathf.Floor(timer / 60 % 60),//m
 			Mathf.Floor(timer % 60),//s
 			msec//ms
 			);

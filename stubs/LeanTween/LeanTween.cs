@@ -104,19 +104,20 @@ public static class LeanTween
 
 	public static LTDescr moveLocalY(GameObject gameObject, float to, float time)
 	{
-		var tr = gameObject.transform;
-		return new LTDescr(gameObject, () => tr.localPosition.y, y => {
-			var p = tr.localPosition;
-			tr.localPosition = new Vector3(p.x, y, p.z);
-		}, to, time);
+		return moveLocal(gameObject, 1, to, time);
 	}
 
 	public static LTDescr moveLocalZ(GameObject gameObject, float to, float time)
 	{
+		return moveLocal(gameObject, 2, to, time);
+	}
+
+	static LTDescr moveLocal(GameObject gameObject, int axis, float to, float time)
+	{
 		var tr = gameObject.transform;
-		return new LTDescr(gameObject, () => tr.localPosition.z, z => {
+		return new LTDescr(gameObject, () => axis == 1 ? tr.localPosition.y : tr.localPosition.z, v => {
 			var p = tr.localPosition;
-			tr.localPosition = new Vector3(p.x, p.y, z);
+			tr.localPosition = axis == 1 ? new Vector3(p.x, v, p.z) : new Vector3(p.x, p.y, v);
 		}, to, time);
 	}
 

@@ -14,11 +14,13 @@ namespace UniRx
 
 		readonly List<Item> queue = new List<Item>();
 		long sequence;
+		bool hooked;
 
+		// The frame loop's hook is taken at the first scheduled action after each host reset, so a reset
+		// host runs timers at the same point of the frame as a new process does.
 		GameTimeScheduler()
 		{
-			Host.FrameUpdate += RunDue;
-			Host.Resetting += queue.Clear;
+			Host.Resetting += () => { queue.Clear(); Host.FrameUpdate -= RunDue; hooked = false; };
 		}
 
 		public DateTimeOffset Now { get { return Epoch.AddTicks((long)Math.Round(Time.time * 1000.0) * TimeSpan.TicksPerMillisecond); } }
@@ -58,6 +60,7 @@ namespace UniRx
 
 		Item At(DateTimeOffset due, Action run)
 		{
+			if (!hooked) { hooked = true; Host.FrameUpdate += RunDue; }
 			var item = new Item { owner = this, due = due, sequence = ++sequence, run = run };
 			queue.Add(item);
 			return item;
