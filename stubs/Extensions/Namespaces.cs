@@ -1,11 +1,4 @@
 // Stand-in for namespaces the scripts only name in using lines: DG.Tweening, DG.Tweening.Core (DOTween), GREE.Ex
-namespace DG.Tweening
-{
-	internal class Placeholder
-	{
-	}
-}
-
 namespace DG.Tweening.Core
 {
 	internal class Placeholder

@@ -20,10 +20,7 @@ public class UIGrid : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-	public Vector2 dragAmount;
-
 	public void SetDragAmount(float x, float y, bool updateScrollbars)
 	{
-		dragAmount = new Vector2(Mathf.Clamp01(x), Mathf.Clamp01(y));
 	}
 }

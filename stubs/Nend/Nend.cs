@@ -5,11 +5,6 @@ namespace NendUnityPlugin.AD
 {
 	public class NendAdBanner : MonoBehaviour
 	{
-		public void Show()
-		{
-			Host.Print("[ad] nend banner show");
-		}
-
 		public void Hide()
 		{
 			Host.Print("[ad] nend banner hide");

@@ -54,11 +54,6 @@ namespace UniRx
 			return disposable;
 		}
 
-		public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
-		{
-			return AddTo(disposable, component == null ? null : component.gameObject);
-		}
-
 		public static IObservable<TProp> ObserveEveryValueChanged<TSource, TProp>(this TSource source, Func<TSource, TProp> selector) where TSource : class
 		{
 			var weak = new WeakReference<TSource>(source);

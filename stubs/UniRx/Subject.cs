@@ -4,24 +4,20 @@ using System;
 
 namespace UniRx
 {
-	public sealed class Subject<T> : IObservable<T>, IObserver<T>, IDisposable
+	public sealed class Subject<T> : IObservable<T>
 	{
 		readonly rx::System.Reactive.Subjects.Subject<T> inner = new rx::System.Reactive.Subjects.Subject<T>();
 
 		public void OnNext(T value) { inner.OnNext(value); }
-		public void OnError(Exception error) { inner.OnError(error); }
 		public void OnCompleted() { inner.OnCompleted(); }
 		public IDisposable Subscribe(IObserver<T> observer) { return inner.Subscribe(observer); }
-		public void Dispose() { inner.Dispose(); }
 	}
 
-	public sealed class CompositeDisposable : IDisposable
+	public sealed class CompositeDisposable
 	{
 		readonly rx::System.Reactive.Disposables.CompositeDisposable inner = new rx::System.Reactive.Disposables.CompositeDisposable();
 
-		public bool IsDisposed { get { return inner.IsDisposed; } }
 		public void Add(IDisposable item) { inner.Add(item); }
-		public void Dispose() { inner.Dispose(); }
 	}
 
 	public struct Unit

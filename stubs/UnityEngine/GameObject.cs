@@ -15,10 +15,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public Transform transform { get; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -43,8 +39,7 @@ namespace UnityEngine
 		internal Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { r.m_Type0, r.m_Type1 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = Host.Add(this, type);
 			if (c is MonoBehaviour b) Host.Awake(b);
 			return c;

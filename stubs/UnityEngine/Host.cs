@@ -53,10 +53,8 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			Time.frameCount++;
 			Time.deltaTime = Step * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += Step;
 			Input.BeginFrame();
 			for (int i = 0; i < components.Count; i++)
 				if (components[i] is MonoBehaviour b && b.awoken && !b.started && b.enabled && Live(b))
@@ -124,9 +122,8 @@ namespace UnityEngine
 			pendingScene = null;
 			quit = false;
 			building = false;
-			Time.deltaTime = Time.time = Time.unscaledTime = 0;
+			Time.deltaTime = Time.time = 0;
 			Time.timeScale = 1;
-			Time.frameCount = 0;
 			Application.platform = RuntimePlatform.Android;
 			PlayerPrefs.data = null;
 			Input.EndFrame();

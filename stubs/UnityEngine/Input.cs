@@ -46,13 +46,6 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin, direction;
-
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction;
-		}
 	}
 
 	public struct RaycastHit
@@ -66,7 +59,7 @@ namespace UnityEngine
 		{
 			hitInfo = default;
 			var c = Input.pointer;
-			if (c == null || !c.enabled || !Host.Live(c)) return false;
+			if (c == null || !Host.Live(c)) return false;
 			hitInfo.collider = c;
 			return true;
 		}
@@ -74,7 +67,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 	}
 
 	public class BoxCollider : Collider
@@ -119,9 +111,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			var c = Center;
-			var p = transform.position;
-			return new Ray(new Vector3(p.x + (position.x - c.x) / PixelsPerUnit, p.y + (position.y - c.y) / PixelsPerUnit, p.z), transform.forward);
+			return new Ray();
 		}
 	}
 }

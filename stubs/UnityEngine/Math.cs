@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): Vector2, Vector3, Quaternion (kept as Euler angles), Color, Rect, Mathf, Random
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -13,9 +12,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 		}
-
-		public static Vector2 zero => new Vector2(0, 0);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", Mathf.Round1(x), Mathf.Round1(y));
 	}
 
 	public struct Vector3 : IEquatable<Vector3>
@@ -40,23 +36,18 @@ namespace UnityEngine
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => a * d;
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
 		public bool Equals(Vector3 o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z);
 		public override bool Equals(object o) => o is Vector3 v && Equals(v);
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", Mathf.Round1(x), Mathf.Round1(y), Mathf.Round1(z));
 	}
 
 	public struct Quaternion
@@ -70,9 +61,7 @@ namespace UnityEngine
 		}
 
 		public static Quaternion identity => new Quaternion();
-		public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
-		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
-		public override string ToString() => "Euler" + euler;
+		public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
 	}
 
 	public struct Color
@@ -94,7 +83,6 @@ namespace UnityEngine
 		public static bool operator !=(Color x, Color y) => !(x == y);
 		public override bool Equals(object o) => o is Color c && this == c;
 		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	public struct Rect
@@ -121,16 +109,11 @@ namespace UnityEngine
 		public const float Deg2Rad = PI / 180f;
 
 		public static float Floor(float f) => (float)Math.Floor(f);
-		public static float Abs(float f) => Math.Abs(f);
-		public static float Min(float a, float b) => Math.Min(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
-		public static float Clamp01(float v) => Clamp(v, 0, 1);
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		internal static float Round1(float f) => (float)Math.Round(f, 1) + 0f;
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length) % length;
 	}
 
@@ -140,6 +123,5 @@ namespace UnityEngine
 
 		public static void InitState(int seed) => rng = new System.Random(seed);
 		public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
-		public static float Range(float min, float max) => min + (max - min) * (rng.Next(0, (1 << 24) + 1) / (float)(1 << 24));
 	}
 }

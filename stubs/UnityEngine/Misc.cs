@@ -3,15 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime, timeScale = 1, time, unscaledTime;
-		public static int frameCount;
+		public static float deltaTime, timeScale = 1, time;
 	}
 
 	public static class Debug
@@ -55,7 +53,7 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+		public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value);
 
@@ -85,12 +83,10 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public virtual int width { get; internal set; }
-		public virtual int height { get; internal set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		internal byte[] data;
 	}
 
 	public class Shader : Object
@@ -100,12 +96,10 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 			name = shader?.name;
 		}
 	}
@@ -120,7 +114,6 @@ namespace UnityEngine
 		public byte[] bytes { get; }
 		public string error { get; }
 		public bool isDone => true;
-		public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);
 
 		public WWW(string url)
 		{
@@ -135,12 +128,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				var t = new Texture2D { data = bytes, name = Path.GetFileNameWithoutExtension(url) };
+				var t = new Texture2D { name = Path.GetFileNameWithoutExtension(url) };
 				if (bytes != null && bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G')
-				{
 					t.width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
-					t.height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
-				}
 				return t;
 			}
 		}
@@ -194,40 +184,29 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
-		Android = 11,
-		LinuxEditor = 16
+		Android = 11
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Return = 13,
-		Escape = 27,
-		Space = 32
+		Escape = 27
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min, max;
-
 		public RangeAttribute(float min, float max)
 		{
-			this.min = min;
-			this.max = max;
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class TooltipAttribute : Attribute
 	{
-		public readonly string tooltip;
-
-		public TooltipAttribute(string tooltip) => this.tooltip = tooltip;
+		public TooltipAttribute(string tooltip)
+		{
+		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -243,11 +222,9 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
+		public Type m_Type0;
 
 		public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) => m_Type1 = requiredComponent2;
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

@@ -29,10 +29,8 @@ namespace UnityEngine
 		static bool Dead(Object o) => (object)o == null || o.destroyed;
 		public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !Dead(o);
 		public override bool Equals(object o) => o is Object x ? this == x : o == null && destroyed;
 		public override int GetHashCode() => base.GetHashCode();
-		public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
 		public static void Destroy(Object obj)
 		{
@@ -168,7 +166,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 	}
 

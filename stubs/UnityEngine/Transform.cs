@@ -66,10 +66,6 @@ namespace UnityEngine
 			p?.children.Add(this);
 		}
 
-		public int childCount => children.Count;
-
-		public Transform GetChild(int index) => children[index];
-
 		public Transform FindChild(string name)
 		{
 			foreach (var t in children)
