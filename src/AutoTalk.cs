@@ -87,7 +87,7 @@ public class AutoTalk : MonoBehaviour
 
             Observable.Interval(System.TimeSpan.FromSeconds(talkWaitTime))
                 .Take(textList.Count + 1)
-            .Where(x => x < textList.Count)
+                .Where(x => x < textList.Count)
                 .Subscribe(x => {
 
                 label.text = textList[nowPos].text;
