@@ -23,8 +23,8 @@ public class AlertWindow : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The window starts hidden. These EveryUpdate streams are not bound to this object, so
-        // they keep polling while it is inactive.
+        // The window starts hidden. These EveryUpdate streams end with this object, but they keep
+        // polling while it is inactive.
         gameObject.SetActive(false);
         _sys = SingletonMonoBehaviour<SystemParam>.Instance;
 
@@ -39,7 +39,7 @@ public class AlertWindow : MonoBehaviour
             .Subscribe(_ =>
             {
                 Show();
-            });
+            }).AddTo(this.gameObject);
 
 
         Observable.EveryUpdate()
@@ -50,7 +50,7 @@ public class AlertWindow : MonoBehaviour
         .Subscribe(_ =>
         {
             Close();
-        });
+        }).AddTo(this.gameObject);
 
         // Fires once for each rise of the yes flag, and only while the window is shown, buttons
         // are enabled and no is not also set.
@@ -65,7 +65,7 @@ public class AlertWindow : MonoBehaviour
             .Subscribe(_ =>
             {
                 ButtonClick(true);
-            });
+            }).AddTo(this.gameObject);
 
 
 
@@ -80,14 +80,14 @@ public class AlertWindow : MonoBehaviour
             .Subscribe(_ =>
             {
                 ButtonClick(false);
-            });
+            }).AddTo(this.gameObject);
 
         // First makes SetOneButtonMode run once, on the first frame the flag is true.
         Observable.EveryUpdate().Where(_ => isOneButtonMode == true).First()
             .Subscribe(_ =>
             {
                 SetOneButtonMode();
-            });
+            }).AddTo(this.gameObject);
 
         // GameObject.Find sees only active objects, so an active object named "bbb" with a
         // UIButton must exist when Start runs.
@@ -118,7 +118,7 @@ public class AlertWindow : MonoBehaviour
                 _sys.targetAlertID = 1;
                 _sys.isShowAlert = true;
                 Debug.Log("ダブルタップ！");
-            });
+            }).AddTo(this.gameObject);
 
         // 繰り返しCountが1回の場合シングルタップに該当する
         // つまり、ダブルタップ出ない場合こちらが有効になる
@@ -138,7 +138,7 @@ public class AlertWindow : MonoBehaviour
             _sys.targetAlertID = 1;
             _sys.isShowAlert = true;
             Debug.Log("タップ！");
-        });
+        }).AddTo(this.gameObject);
     }
 
     public UIButton button;

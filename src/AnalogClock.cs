@@ -59,8 +59,8 @@ public class AnalogClock : MonoBehaviour
         // The hand turns 6 degrees per in-game minute, wrapping each hour. At totalTime 90 it is
         // at 90/60 % 60 * 6 = 9 degrees.
         if (secBar != null) secBar.transform.SetEulerAnglesZ(((core.totalTime / 60) % 60) * 6);
-        // The hour hand uses the same 6-degree step per hour, so after 3 hours, at 10800, it reads
-        // 18 degrees. This value does not wrap.
-        if (hourBar != null) hourBar.transform.SetEulerAnglesZ(((core.totalTime / 60 / 60)) * 6);
+        // The hour hand turns 30 degrees per in-game hour, so after 3 hours, at 10800, it reads
+        // 90 degrees. This value does not wrap.
+        if (hourBar != null) hourBar.transform.SetEulerAnglesZ(((core.totalTime / 60 / 60)) * 30);
     }
 }

@@ -47,13 +47,12 @@ public class Door : MonoBehaviour
 
 
 
-        // The gauge drains by 0.5 every frame while the door is closed and not overheating. The
-        // drain rate therefore depends on frame rate.
+        // The gauge drains at half the gaze rate while the door is closed and not overheating.
         Observable.EveryUpdate().Where(x => !isOpen).Where(x => !pc.isOverHeat).Subscribe(x => {
 
             pc.UseGaze(0.5f);
 
-        });
+        }).AddTo(this.gameObject);
 
     }
 

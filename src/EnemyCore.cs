@@ -71,7 +71,7 @@ public class EnemyCore : MonoBehaviour
 			Debug.Log ("今日は動きません");
 			return;
 		}
-		var disposables = new CompositeDisposable ();
+		var disposables = new CompositeDisposable ().AddTo (this.gameObject);
 		// ObserveEveryValueChanged also emits the starting value, so stayTime is reset and the
 		// player-room check runs once at startup.
 		this.ObserveEveryValueChanged (x => x.nowRoomID).Where (_ => !setting.isGameOver).Subscribe (x => {
@@ -83,31 +83,30 @@ public class EnemyCore : MonoBehaviour
 		var start = Observable.EveryUpdate ().SkipUntil(core.ObserveEveryValueChanged(x => x.checkRoomID).Where(x => x != core.GetPlayerRoomID()).Where(_ => inPlayerRoom == true).Where(_ => setting.isGameClear == false)).Where(_ => core.checkRoomID == core.GetPlayerRoomID()).First();
 
 		// This completes 30 seconds after the enemy enters the player's room.
-		var playerIn = this.ObserveEveryValueChanged (x => x.inPlayerRoom).Where(x => x == true).Where(_ => inPlayerRoom == true).Where(_ => setting.isGameClear == false).Delay(System.TimeSpan.FromSeconds (30));
+		var playerIn = this.ObserveEveryValueChanged (x => x.inPlayerRoom).Where(x => x == true).Where(_ => inPlayerRoom == true).Where(_ => setting.isGameClear == false).Delay(System.TimeSpan.FromSeconds (30)).First();
 
 
 
 		var playerMoveEvent = Observable.EveryUpdate ().SkipUntil(core.player.ObserveEveryValueChanged(x => x.look).Where(_=> inPlayerRoom == true).Where(_ => core.player.look != GameCore.PlayerLook.CENTER)).Where(_ => setting.isGameClear == false).Where(_=> core.nextCameraMove == GameCore.PlayerLook.CENTER).First();
 		
 		// The three endings race each other. Each is cut off by the other two with TakeUntil, so
-		// only the first to complete runs its attack.
+		// only the first to fire runs its attack.
 		start.TakeUntil (playerIn).TakeUntil (playerMoveEvent).Subscribe(x => {
+			Attack();
 		},ex => {
 		}, ()=> {
-			Attack();
 		}).AddTo(disposables);
 		
 		playerIn.TakeUntil(start).TakeUntil(playerMoveEvent).Subscribe(x => {
-
+			Attack2();
 		},ex => {
 		}, ()=> {
-			Attack2();
 		}).AddTo(disposables);
 
 		playerMoveEvent.TakeUntil(start).TakeUntil(playerIn).Subscribe(x => {
+			Attack();
 		}, ex => {
 		}, ()=> {
-			Attack();
 		}).AddTo(disposables);
 
 		// This also emits the initial nowRoomID, which places the enemy at its starting room.
@@ -169,14 +168,14 @@ public class EnemyCore : MonoBehaviour
 				aiLevel = 9;
 			}
 			Debug.Log ("AIレベルを上げました");
-		});
+		}).AddTo (disposables);
 		if (core.nowDay == 2) {
 			var Day2 = Observable.EveryUpdate().Where(x => core.totalTime > 10800).First();
 			Day2.Subscribe ((x) => {
 				if(enemey == Enemy.MONKEY){
 					staytype = StayType.CHANGER;
 				}
-			});
+			}).AddTo (disposables);
 		}
 		if (core.nowDay == 3) {
 			var Day3 = Observable.EveryUpdate().Where(x => core.totalTime > 15000).Where(x => enemey == Enemy.NINGYO).First();
@@ -184,7 +183,7 @@ public class EnemyCore : MonoBehaviour
 			if(enemey == Enemy.NINGYO){
 					staytype = StayType.CHANGER;
 				}
-			});
+			}).AddTo (disposables);
 		}
 		if (core.nowDay == 4) {
 			var Day4 = Observable.EveryUpdate().Where(x => core.totalTime > 10800).First();
@@ -193,14 +192,14 @@ public class EnemyCore : MonoBehaviour
 					nowRoomID = 5;
 					movePostionType = PostionType.LEFT;
 				}
-			});
+			}).AddTo (disposables);
 		}
 		if (core.nowDay == 6) {
 			var Day6 = Observable.EveryUpdate().Where(x => core.totalTime > 15000).First();
 			Day6.Subscribe ((x) => {
 				aiLevel = 7;
 				Debug.Log ("AI覚醒モード");
-			});
+			}).AddTo (disposables);
 		}
 	}
 

@@ -394,6 +394,12 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 		swipeX = 0.0f;
 	}
 
+	void OnDestroy()
+	{
+		EasyTouch.On_Swipe -= On_Swipe;
+		EasyTouch.On_SwipeEnd -= On_SwipeEnd;
+	}
+
 	public void PlayOkyo()
 	{
 		// useOkyo limits this entry point to one use. The tap subscription above sets isPlayOkyo

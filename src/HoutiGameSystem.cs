@@ -56,7 +56,7 @@ public class HoutiGameSystem : MonoBehaviour
             //作る
             CreateUnit();
 
-        });
+        }).AddTo(this.gameObject);
 
         //経験値とレベルアップを監視しイベント発生する
         om.playerUnit.param.ObserveEveryValueChanged(exp => om.playerUnit.param.experience)
@@ -68,7 +68,7 @@ public class HoutiGameSystem : MonoBehaviour
             {
                 LevelUpEventStart();
 
-            });
+            }).AddTo(this.gameObject);
 
 
         //演出終了で通常に戻す
@@ -85,7 +85,7 @@ public class HoutiGameSystem : MonoBehaviour
                 Debug.Log("イベント終了");
 
 
-            });
+            }).AddTo(this.gameObject);
 
 
     } // End Start

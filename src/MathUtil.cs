@@ -25,13 +25,13 @@ public class MathUtil {
 		//最小値が0以下の場合
 		if (minValue < 0)
 		{
-			// A negative minimum is ignored. With min -50 and max 100, a value of 50 gives 50.
-			return (value / maxValue) * 100;
+			// With min -50 and max 100, a value of 50 gives 66.7.
+			return ((value - minValue) / (maxValue - minValue)) * 100;
 		}
 		else
 		{
 			//最小値が0以上の場合
-			return ((value + minValue) / maxValue) * 100;
+			return ((value - minValue) / (maxValue - minValue)) * 100;
 		}
 	}
 
@@ -42,8 +42,8 @@ public class MathUtil {
 	{
 		//値の範囲を0〜100に補正
 		percent = Mathf.Clamp(percent, 0, 100);
-		// minValue is not added back. With min 100 and max 200, 50 percent gives 50.
-		return GetOneSize() * percent;
+		// With min 100 and max 200, 50 percent gives 150.
+		return minValue + GetOneSize() * percent;
 	}
 
 

@@ -32,7 +32,7 @@ public class RoomCamera : MonoBehaviour {
 
 
         // The old-TV effect starts off. SetCameraData turns it on per room.
-        screen.enabled = tube.enabled = false;
+        if(screen != null && tube !=  null) screen.enabled = tube.enabled = false;
 
         // The start camera animation plays only on night 1. Play, control and UI are switched on
         // once the root animator reaches StartCameraEnd.

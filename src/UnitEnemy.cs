@@ -16,11 +16,10 @@ public class UnitEnemy : UnitCore
         if (param != null)
         {
             // isDamage is declared outside this class; this stream only runs while the unit is
-            // alive and calls Damage on a change of that flag.
+            // alive and calls Damage each time that flag turns true.
             Observable.EveryUpdate()
                 .Where(_ => param.isDead == false)                              //生きていれば
                 .Select(_ => isDamage)
-                .Where(_ => !isDamage)
                 .DistinctUntilChanged()
                 .Where(_ => isDamage == true)
                 .Subscribe(_ =>

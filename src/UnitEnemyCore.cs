@@ -37,8 +37,9 @@ public class UnitEnemyCore : MonoBehaviour {
 			.Subscribe (_ => {
 				DieEffect ();
 			});
-		Observable.EveryUpdate ().Where (_ => isDmg == true)
+		Observable.EveryUpdate ().Where (_ => isDmg == true).First ()
 			.Delay(System.TimeSpan.FromMilliseconds(500))
+			.Repeat ()
 			.Subscribe (_ => {
 				DamageEnd();
 			});

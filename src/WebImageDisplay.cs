@@ -37,9 +37,7 @@ public class WebImageDisplay : MonoBehaviour
         Debug.Log("[LOAD URL]:" + imageUrl);
 		// Load treats imageUrl as a local file path and turns it into a file URL before the
 		// download starts.
-		imageUrl = "file://" + imageUrl;
-
-		StartCoroutine(LoadImage(imageUrl));
+		StartCoroutine(LoadImage("file://" + imageUrl));
 	}
 
 	public IEnumerator LoadImage(string imageUrl)
@@ -73,5 +71,6 @@ public class WebImageDisplay : MonoBehaviour
 			}
 
 		}
+		loader.Dispose();
     }
 }

@@ -245,6 +245,21 @@ public class GameTests : HostTest
 	}
 
 	[Fact]
+	public void NightOneStartsOnACameraWithoutTheOldTVEffect()
+	{
+		SystemManager.isLoadStart = true;
+		SystemManager.day = 1;
+		Host.LoadScene("GameMain");
+		var cam = Find<RoomCamera>("RoomCamera");
+		cam.enabled = false;
+		UnityEngine.Object.Destroy(cam.GetComponent<OLDTVTube>());
+		Host.Frame();
+		cam.enabled = true;
+		Until(() => GameCore.Instance.setting.isPlay, 10f);
+		Assert.True(GameCore.Instance.setting.isPlay);
+	}
+
+	[Fact]
 	public void ClockRunsNinetyTimesFasterChimesHourlyMovesTheHandsAndClearsAt6()
 	{
 		var core = Night(2, hold: true);
@@ -252,7 +267,7 @@ public class GameTests : HostTest
 		Assert.InRange(core.totalTime, 5400f - 3f, 5400f + 3f);
 		Assert.Equal("1時", core.timeLabel.text);
 		Assert.Equal(1, Count(o, "[sound] hato"));
-		Assert.InRange(Find<Transform>("hourBar").eulerAngles.z, 8.9f, 9.1f);
+		Assert.InRange(Find<Transform>("hourBar").eulerAngles.z, 44.5f, 45.5f);
 		Assert.InRange(Find<Transform>("secBar").eulerAngles.z, 175f, 185f);
 
 		core.totalTime = 21600f - 60f;
@@ -467,6 +482,19 @@ public class GameTests : HostTest
 		Assert.Equal(8, ningyo.nowRoomID);
 	}
 
+	[Fact]
+	public void SpiritLeftInTheRoomFor30SecondsTurnsTheViewBackWithoutAnAttack()
+	{
+		var core = Night(3, hold: true);
+		Find<EnemyCore>("NINGYO").nowRoomID = 8;
+		var o = Run("wait 0.1", "swipe 20", "wait 29.5");
+		Assert.Equal(GameCore.PlayerLook.LEFT, core.player.look);
+		o = Run("wait 1");
+		Assert.Equal(GameCore.PlayerLook.CENTER, core.player.look);
+		Assert.DoesNotContain("deadVoice", o);
+		Assert.False(core.setting.isGameOver);
+	}
+
 	[Theory]
 	[InlineData(2)]
 	[InlineData(3)]
@@ -478,7 +506,7 @@ public class GameTests : HostTest
 		Host.Frame();
 		Assert.True(core.inPlayerRoom);
 		var o = Run("press camera1", "release camera1");
-		Assert.Contains("[sound] deadVoice", o);
+		Assert.Equal(1, Count(o, "[sound] deadVoice"));
 		Assert.True(core.setting.isGameOver);
 		Assert.Equal(ningyo.attackPostion, ningyo.transform.position);
 		Assert.True(ningyo.anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.RoomPlayer"));
@@ -613,16 +641,21 @@ public class GameTests : HostTest
 	[Fact]
 	public void OldSceneCallbacksStopAfterReload()
 	{
-		var old = Night(2, hold: true);
+		var old = Night(3, hold: true);
 		Application.LoadLevel("GameMain");
 		Host.Frame();
 		float time = old.totalTime;
 		old.isPlayOkyo = true;
 		old.player.gazeNow = 0f;
+		old.player.doorLeft.isOpen = false;
+		old.enemyList[0].isStart = true;
+		int stay = old.enemyList[0].stayTime;
 		var o = Run("wait 3.5");
 		Assert.DoesNotContain("okyou", o);
 		Assert.DoesNotContain("tin", o);
 		Assert.Equal(time, old.totalTime);
+		Assert.Equal(0f, old.player.gazeNow);
+		Assert.Equal(stay, old.enemyList[0].stayTime);
 	}
 
 	[Fact]

@@ -76,6 +76,12 @@ public class UtilityTests : HostTest
 
 		alert.isOneButtonMode = true;
 		Assert.Equal(1, Lines(Run("wait 0.5"), "oneButtonMode"));
+
+		UnityEngine.Object.Destroy(alert.gameObject);
+		Host.Frame();
+		sys.isNoButtonClick = false;
+		sys.isYesButtonClick = true;
+		Assert.Equal(0, Lines(Run("wait 0.1"), "YES"));
 	}
 
 	[Fact]
@@ -120,6 +126,8 @@ public class UtilityTests : HostTest
 		Host.Run(0.1f);
 		Assert.False(unit.isDmg);
 		Assert.False(core.isAtk);
+		Run("send player AttackStart", "wait 0.4");
+		Assert.True(unit.isDmg);
 
 		unit.life = 0;
 		Assert.Equal(1, Lines(Run("wait 1"), "エフェクト表示"));
@@ -207,10 +215,9 @@ public class UtilityTests : HostTest
 		Assert.Equal(6, dt.GetDayOfWeekID(DayOfWeek.Sunday));
 		Assert.Equal(-1, dt.GetDayOfWeekID((DayOfWeek)7));
 
-		Assert.Equal(50f, new MathUtil { minValue = -50 }.GetPercentage(50));
-		var m = new MathUtil { minValue = 100, maxValue = 200 };
-		Assert.Equal(75f, m.GetPercentage(50));
-		Assert.Equal(50f, m.GetPercentageValue(50));
+		Assert.Equal(50f, new MathUtil { minValue = -50 }.GetPercentage(25));
+		Assert.Equal(0f, new MathUtil { minValue = 10, maxValue = 110 }.GetPercentage(10));
+		Assert.Equal(150f, new MathUtil { minValue = 100, maxValue = 200 }.GetPercentageValue(50));
 		Assert.Equal(35f, new MathUtil().GetConvertValue(150, 5, 25), 4);
 		Assert.Throws<ArgumentException>(() => new MathUtil { minValue = 2, maxValue = 1 }.GetOneSize());
 		Assert.Throws<ArgumentException>(() => new MathUtil().GetConvertValue(1, 2, 1));

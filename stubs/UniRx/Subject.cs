@@ -13,11 +13,12 @@ namespace UniRx
 		public IDisposable Subscribe(IObserver<T> observer) { return inner.Subscribe(observer); }
 	}
 
-	public sealed class CompositeDisposable
+	public sealed class CompositeDisposable : IDisposable
 	{
 		readonly rx::System.Reactive.Disposables.CompositeDisposable inner = new rx::System.Reactive.Disposables.CompositeDisposable();
 
 		public void Add(IDisposable item) { inner.Add(item); }
+		public void Dispose() { inner.Dispose(); }
 	}
 
 	public struct Unit

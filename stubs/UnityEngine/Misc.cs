@@ -108,10 +108,10 @@ namespace UnityEngine
 	{
 	}
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		public string url { get; }
-		public byte[] bytes { get; }
+		public byte[] bytes { get; private set; }
 		public string error { get; }
 		public bool isDone => true;
 
@@ -123,6 +123,8 @@ namespace UnityEngine
 			else if (!File.Exists(path)) error = "Couldn't open file " + path;
 			else bytes = File.ReadAllBytes(path);
 		}
+
+		public void Dispose() { bytes = null; }
 
 		public Texture2D texture
 		{
