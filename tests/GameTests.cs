@@ -487,9 +487,9 @@ public class GameTests : HostTest
 	{
 		var core = Night(3, hold: true);
 		Find<EnemyCore>("NINGYO").nowRoomID = 8;
-		var o = Run("wait 0.1", "swipe 20", "wait 29.5");
+		Run("wait 0.1", "swipe 20", "wait 29.5");
 		Assert.Equal(GameCore.PlayerLook.LEFT, core.player.look);
-		o = Run("wait 1");
+		var o = Run("wait 1");
 		Assert.Equal(GameCore.PlayerLook.CENTER, core.player.look);
 		Assert.DoesNotContain("deadVoice", o);
 		Assert.False(core.setting.isGameOver);
