@@ -23,40 +23,40 @@ public class LTBezier
 		// With precision 0.25, len is 4 and there are 5 cumulative chord lengths.
 		this.arcLengths = new float[(int)this.len + 1];
 		this.arcLengths [0] = 0f;
-		Vector3 vector = a;
-		float num = 0f;
+		Vector3 prevPoint = a;
+		float arcLength = 0f;
 		for (int i = 1; i <= this.len; i++) {
-			Vector3 vector2 = this.bezierPoint ((float)i * precision);
-			num += (vector - vector2).magnitude;
-			this.arcLengths [i] = num;
-			vector = vector2;
+			Vector3 point = this.bezierPoint (i * precision);
+			arcLength += (prevPoint - point).magnitude;
+			this.arcLengths [i] = arcLength;
+			prevPoint = point;
 		}
-		this.length = num;
+		this.length = arcLength;
 	}
 
 	private float map (float u)
 	{
 		// u is a fraction of the total length. For {0,1,3,6,10} and u 0.5, the target is 5: the
 		// search finds 6, steps back to index 2, and returns (2+2/3)/4, about 0.667.
-		float num = u * this.arcLengths [(int)this.len];
-		int num2 = 0;
-		int num3 = (int)this.len;
-		int num4 = 0;
-		while (num2 < num3) {
-			num4 = num2 + (int)(((float)num3 - (float)num2) / 2f);
-			if (this.arcLengths [num4] < num) {
-				num2 = num4 + 1;
+		float targetLength = u * this.arcLengths [(int)this.len];
+		int low = 0;
+		int high = (int)this.len;
+		int index = 0;
+		while (low < high) {
+			index = low + (int)((high - low) / 2f);
+			if (this.arcLengths [index] < targetLength) {
+				low = index + 1;
 			} else {
-				num3 = num4;
+				high = index;
 			}
 		}
-		if (this.arcLengths [num4] > num) {
-			num4--;
+		if (this.arcLengths [index] > targetLength) {
+			index--;
 		}
-		if (num4 < 0) {
-			num4 = 0;
+		if (index < 0) {
+			index = 0;
 		}
-		return ((float)num4 + (num - this.arcLengths [num4]) / (this.arcLengths [num4 + 1] - this.arcLengths [num4])) / this.len;
+		return (index + (targetLength - this.arcLengths [index]) / (this.arcLengths [index + 1] - this.arcLengths [index])) / this.len;
 	}
 
 	private Vector3 bezierPoint (float t)
