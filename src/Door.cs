@@ -34,10 +34,7 @@ public class Door : MonoBehaviour
         // When overheating begins, the door is forced open and passes the flag so any running
         // tween is left alone.
         this.ObserveEveryValueChanged(x => pc.isOverHeat)
-            .Where(x => {
-                bool val = true;
-                return x == val;
-            })
+            .Where(x => x == true)
             .Subscribe(x => {
 
                 OpenDoor(true);

@@ -41,12 +41,9 @@ public class HoutiGameSystem : MonoBehaviour
 
         //敵のリポップ
         Observable.EveryUpdate()
-        .Where(_ => {
-            bool val = true;
-            return isPlay == val;
-        })
+        .Where(_ => isPlay == true)
         .Where(_ => !isEvent)
-        .Select(enemyCount => ObjectManager.Instance.enemyUnitList.Count)
+        .Select(_ => ObjectManager.Instance.enemyUnitList.Count)
         .Where(enemyCount => enemyCount < systemDefine.maxEnemy)
         .Delay(System.TimeSpan.FromSeconds(systemParam.createMarginTime))
         .First()
@@ -72,11 +69,7 @@ public class HoutiGameSystem : MonoBehaviour
 
 
         //演出終了で通常に戻す
-        Observable.Buffer(Observable.EveryUpdate().Where(_ =>
-        {
-            bool val = true;
-            return isEvent == val;
-        }), Observable.EveryUpdate().Where(_ => !isEvent))
+        Observable.Buffer(Observable.EveryUpdate().Where(_ => isEvent == true), Observable.EveryUpdate().Where(_ => !isEvent))
             .Where(x => x.Count > 0)
             .First()
             .Repeat()
@@ -126,8 +119,7 @@ public class HoutiGameSystem : MonoBehaviour
     /// </summary>
     public bool CheckCreateTime()
     {
-        bool val = false;
-        return val;
+        return false;
     }
 
     // Update is called once per frame

@@ -40,24 +40,12 @@ public class TapObject : MonoBehaviour
         var tap =
             buttonDown
             .UpdateAsObservable()
-            .Where(_ =>
-            {
-                bool val = true;
-                return setting.isPlay == val;
-            })
+            .Where(_ => setting.isPlay == true)
             .Where(_ => !setting.isGameOver)
             .Where(_ => !setting.isGameClear)
-            .Where(x =>
-            {
-                bool val = true;
-                return setting.isControl == val;
-            })
+            .Where(x => setting.isControl == true)
             .Where(x => !onTap)
-            .Where(x =>
-            {
-                bool val = true;
-                return Input.GetMouseButtonDown(0) == val;
-            })
+            .Where(x => Input.GetMouseButtonDown(0) == true)
             .Select(x => Camera.main.ScreenPointToRay(Input.mousePosition))
             .Where(x => Physics.Raycast(x, out col))
             .Select(x => col.collider.gameObject)
