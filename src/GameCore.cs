@@ -358,7 +358,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 		
 		nextCameraMove = PlayerLook.CENTER;
 		
-		LeanTween.rotateY(this.roomCamera.gameObject,0.0f,0.5f)
+		LeanTween.rotateY(this.roomCamera.gameObject,0.0f,cameraTweenTime)
 				.setOnComplete(TweenCompleteCenter);
 	}
 
@@ -512,7 +512,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 
 
 		nextStageButton.OnButtonClickObservable
-						.Where(x => x.state == global::NguiButtonRx.ButtonState.Release)
+						.Where(x => x.state == NguiButtonRx.ButtonState.Release)
 							.First()
 							.Subscribe(x =>
 			{
@@ -592,9 +592,9 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 			shareText = "[iOS]山村家の呪い";
 		}
 		
-		string userName = string.Format("{0}日目{1}に呪われました",nowDay,this.timeLabel.text);
+		string resultText = string.Format("{0}日目{1}に呪われました",nowDay,this.timeLabel.text);
 		
-		shareText += userName;
+		shareText += resultText;
 
 		
 		gameOverSnsButton.shareText = shareText;
@@ -603,7 +603,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 		ShowInterAD();
 
 		titleBackButton.OnButtonClickObservable
-						.Where(x => x.state == global::NguiButtonRx.ButtonState.Release)
+						.Where(x => x.state == NguiButtonRx.ButtonState.Release)
 							.First()
 							.Subscribe(x =>
 				        	{
@@ -720,20 +720,13 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 
 	public int[] GetNextRoom(int nowRoomID)
 	{
-		int[] nextID = null;
-		
-		nextID = roomList.Where(x => x.roomID == nowRoomID).First().nextRoomIDList;
-			
-		
-		return nextID;
+		return roomList.Where(x => x.roomID == nowRoomID).First().nextRoomIDList;
 	}
 
 	public bool LastRoomInCheck(int nowRoomID,bool isNext = true)
 	{
 		bool isOK = true;
-		RoomModel nowRoom = null;
-
-		nowRoom = GetRoomData(nowRoomID);
+		RoomModel nowRoom = GetRoomData(nowRoomID);
 		
 		if(nowRoom != null)
 		{
@@ -763,21 +756,13 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 	public bool IsLastRoom(int roomID)
 	{
 
-		RoomModel nowRoom = null;
-		nowRoom = GetRoomData(roomID);
-
-		return nowRoom.isNearTheGoal;
+		return GetRoomData(roomID).isNearTheGoal;
 	}
 	
 	public int[] GetPrevRoom(int nowRoomID)
 	{
 		
-		int[] prevID = null;
-		
-		prevID = roomList.Where(x => x.roomID == nowRoomID).First().backRoomIDList;
-		
-		
-		return prevID;
+		return roomList.Where(x => x.roomID == nowRoomID).First().backRoomIDList;
 	}
 	
 	
