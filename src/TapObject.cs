@@ -33,12 +33,12 @@ public class TapObject : MonoBehaviour
         core = GameCore.Instance;
         setting = core.setting;
 
-        var buttonDown = this.gameObject.AddComponent<ObservableUpdateTrigger>();
+        var trigger = this.gameObject.AddComponent<ObservableUpdateTrigger>();
 
         // Left clicks count only while playing, under control, not over or cleared, and while
         // onTap is false. The ray must hit an object whose name matches targetName.
         var tap =
-            buttonDown
+            trigger
             .UpdateAsObservable()
             .Where(_ => setting.isPlay == true)
             .Where(_ => !setting.isGameOver)

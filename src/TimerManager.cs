@@ -22,18 +22,16 @@ public class TimerManager : SingletonMonoBehaviour<TimerManager> {
         //ロード
         load();
 
-        bool flag = new DateTime(loadTime).Date < DateTime.Now.Date;
-
-        return flag;
+        return new DateTime(loadTime).Date < DateTime.Now.Date;
     }
 
     //記録読み込み
     public void load()
     {
         //保存されている時間の取得
-        var json = PlayerPrefs.GetString("lastPlayTimer", "0");
+        var savedTicks = PlayerPrefs.GetString("lastPlayTimer", "0");
         //long型に変換
-        loadTime = Convert.ToInt64(json);
+        loadTime = Convert.ToInt64(savedTicks);
 
     }
 
