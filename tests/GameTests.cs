@@ -6,7 +6,7 @@ using DarkTonic.MasterAudio;
 using Xunit;
 
 /// <summary>
-/// The game's jobs, run through the example's scenes and commands.
+/// The game played through the example's scenes and commands.
 /// </summary>
 public class GameTests : HostTest
 {
@@ -590,7 +590,7 @@ public class GameTests : HostTest
 		Assert.Contains("[scene] Title", Run("wait 0.4"));
 	}
 
-	// ---- Rules the jobs rest on ----
+	// ---- Engine and add-on rules the scenes rest on ----
 
 	[Fact]
 	public void ReloadOfGameMainGivesAFreshGameCore()
