@@ -15,7 +15,7 @@ public class AutoBattleCore : SingletonMonoBehaviour<AutoBattleCore> {
 		// A pressed frame closes the buffer and triggers Attack. First followed by Repeat
 		// resubscribes for the next press.
 		Observable.EveryUpdate ().Select (_ => atkButton.state)
-			.Where (_ => _ != UIButtonColor.State.Pressed)
+			.Where (state => state != UIButtonColor.State.Pressed)
 			.Buffer (Observable.EveryUpdate ().Where (_ => atkButton.state == UIButtonColor.State.Pressed))
 			.First ()
 			.Repeat ()

@@ -28,9 +28,9 @@ public class AutoTalk : MonoBehaviour
 
         // Day 100 holds the ending lines, shown in postion order. If there are no lines,
         // talkComplete is never set.
-        var c = Resources.Load(dataPath) as Entity_TalkData;
+        var talkData = Resources.Load(dataPath) as Entity_TalkData;
 
-        var textList = c.param.Where(x => x.day == 100).OrderBy(x => x.postion).ToList();
+        var textList = talkData.param.Where(x => x.day == 100).OrderBy(x => x.postion).ToList();
 
         if (textList.Count > 0)
         {
@@ -74,11 +74,11 @@ public class AutoTalk : MonoBehaviour
         MasterAudio.PlaySound("noizeTalk");
 
 
-        var c = Resources.Load(dataPath) as Entity_TalkData;
+        var talkData = Resources.Load(dataPath) as Entity_TalkData;
         
         // Lines are picked by the current night. If that night has no entries, the noizeTalk sound
         // started above is never stopped.
-        var textList = c.param.Where(x => x.day == SingletonMonoBehaviour<GameCore>.Instance.nowDay).OrderBy(x => x.postion).ToList();
+        var textList = talkData.param.Where(x => x.day == SingletonMonoBehaviour<GameCore>.Instance.nowDay).OrderBy(x => x.postion).ToList();
 
         if (textList.Count > 0)
         {

@@ -273,8 +273,8 @@ public class EnemyCore : MonoBehaviour
 			stayTime++;
 		} else {
 			int[] next = core.GetNextRoom (nowRoomID);
-			var playerIn = InTheRoomCheck (next);
-			if (playerIn == false) {
+			var isMove = InTheRoomCheck (next);
+			if (isMove == false) {
 				// If no forward room could be entered, the previous rooms are tried instead, with
 				// isNext false.
 				next = core.GetPrevRoom (nowRoomID);

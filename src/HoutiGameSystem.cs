@@ -56,7 +56,7 @@ public class HoutiGameSystem : MonoBehaviour
         }).AddTo(this.gameObject);
 
         //経験値とレベルアップを監視しイベント発生する
-        om.playerUnit.param.ObserveEveryValueChanged(exp => om.playerUnit.param.experience)
+        om.playerUnit.param.ObserveEveryValueChanged(x => om.playerUnit.param.experience)
             .Where(exp => exp >= nextLevelExp)
             .Where(_ => !isEvent)
             .First()

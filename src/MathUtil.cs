@@ -78,9 +78,9 @@ public class MathUtil {
 
 		Debug.Log("percent=" + percent);
 		//最大 - 最小 = 範囲
-		var rest = max - min;
+		var range = max - min;
 		// percent is not clamped, so inputs past the range give results outside min and max.
-		var match = rest * percent;
-		return min + match;
+		var offset = range * percent;
+		return min + offset;
 	}
 }
