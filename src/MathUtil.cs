@@ -22,17 +22,9 @@ public class MathUtil {
 			throw new ArgumentException("[ERROR]minValueの値がmaxValueの値を超えています");
 		}
 
-		//最小値が0以下の場合
-		if (minValue < 0)
-		{
-			// With min -50 and max 100, a value of 50 gives 66.7.
-			return ((value - minValue) / (maxValue - minValue)) * 100;
-		}
-		else
-		{
-			//最小値が0以上の場合
-			return ((value - minValue) / (maxValue - minValue)) * 100;
-		}
+		// The same formula holds for a negative or a positive minimum. With min -50 and max 100, a
+		// value of 50 gives 66.7.
+		return ((value - minValue) / (maxValue - minValue)) * 100;
 	}
 
 	/////////
