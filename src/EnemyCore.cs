@@ -82,31 +82,34 @@ public class EnemyCore : MonoBehaviour
 		// sits there. It then completes on the first frame the view returns to the player's room.
 		var start = Observable.EveryUpdate ().SkipUntil(core.ObserveEveryValueChanged(x => x.checkRoomID).Where(x => x != core.GetPlayerRoomID()).Where(_ => inPlayerRoom == true).Where(_ => setting.isGameClear == false)).Where(_ => core.checkRoomID == core.GetPlayerRoomID()).First();
 
-		// This completes 30 seconds after the enemy enters the player's room.
-		var playerIn = this.ObserveEveryValueChanged (x => x.inPlayerRoom).Where(x => x == true).Where(_ => inPlayerRoom == true).Where(_ => setting.isGameClear == false).Delay(System.TimeSpan.FromSeconds (30)).First();
+		// This fires 30 seconds after the enemy enters the player's room.
+		var playerIn = this.ObserveEveryValueChanged (x => x.inPlayerRoom).Where(x => x == true).Where(_ => inPlayerRoom == true).Where(_ => setting.isGameClear == false).Delay(System.TimeSpan.FromSeconds (30));
 
 
 
 		var playerMoveEvent = Observable.EveryUpdate ().SkipUntil(core.player.ObserveEveryValueChanged(x => x.look).Where(_=> inPlayerRoom == true).Where(_ => core.player.look != GameCore.PlayerLook.CENTER)).Where(_ => setting.isGameClear == false).Where(_=> core.nextCameraMove == GameCore.PlayerLook.CENTER).First();
 		
-		// The three endings race each other. Each is cut off by the other two with TakeUntil, so
-		// only the first to fire runs its attack.
+		// The three endings race each other. Each chain runs its attack when it completes, and the
+		// first ending to fire completes the other chains through TakeUntil. playerIn never
+		// completes by itself, so after 30 seconds in the room both Attack chains run, and Attack2
+		// only runs when start or playerMoveEvent fires first.
 		start.TakeUntil (playerIn).TakeUntil (playerMoveEvent).Subscribe(x => {
-			Attack();
 		},ex => {
 		}, ()=> {
+			Attack();
 		}).AddTo(disposables);
 		
 		playerIn.TakeUntil(start).TakeUntil(playerMoveEvent).Subscribe(x => {
-			Attack2();
+
 		},ex => {
 		}, ()=> {
+			Attack2();
 		}).AddTo(disposables);
 
 		playerMoveEvent.TakeUntil(start).TakeUntil(playerIn).Subscribe(x => {
-			Attack();
 		}, ex => {
 		}, ()=> {
+			Attack();
 		}).AddTo(disposables);
 
 		// This also emits the initial nowRoomID, which places the enemy at its starting room.

@@ -483,16 +483,18 @@ public class GameTests : HostTest
 	}
 
 	[Fact]
-	public void SpiritLeftInTheRoomFor30SecondsTurnsTheViewBackWithoutAnAttack()
+	public void SpiritLeftInTheRoomFor30SecondsAttacksAndTheGameIsOver()
 	{
 		var core = Night(3, hold: true);
 		Find<EnemyCore>("NINGYO").nowRoomID = 8;
 		Run("wait 0.1", "swipe 20", "wait 29.5");
 		Assert.Equal(GameCore.PlayerLook.LEFT, core.player.look);
-		var o = Run("wait 1");
-		Assert.Equal(GameCore.PlayerLook.CENTER, core.player.look);
-		Assert.DoesNotContain("deadVoice", o);
 		Assert.False(core.setting.isGameOver);
+		var o = Run("wait 1");
+		Assert.Equal(2, Count(o, "[sound] deadVoice"));
+		Assert.True(core.setting.isGameOver);
+		Run("wait 2");
+		Assert.Equal(1f, core.gameOverPanel.alpha);
 	}
 
 	[Theory]
@@ -506,7 +508,7 @@ public class GameTests : HostTest
 		Host.Frame();
 		Assert.True(core.inPlayerRoom);
 		var o = Run("press camera1", "release camera1");
-		Assert.Equal(1, Count(o, "[sound] deadVoice"));
+		Assert.Equal(2, Count(o, "[sound] deadVoice"));
 		Assert.True(core.setting.isGameOver);
 		Assert.Equal(ningyo.attackPostion, ningyo.transform.position);
 		Assert.True(ningyo.anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.RoomPlayer"));
